@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Loops through pointsToGo in order, moving at a constant speed.
+/// </summary>
+public class MovingPlatform : BasePlatform
+{
+    [SerializeField]
+    private GameObject[] pointsToGo;
+    [SerializeField]
+    private float speed;
+    [SerializeField]
+    private List<GameObject> carrying;
+
+    private const float EPSON = 0.1f;// constante pequena
+    private int currentPointToGo = 0;
+    private Vector3 currentDirectionToMove;
+
+    protected override void Start()
+    {
+        // Starts at the first point; the direction is set when the check passes in the first
+        // FixedUpdate.
+        transform.position = pointsToGo[0].transform.position;
+        base.Start();
+    }
+
+    protected override void Steped()
+    {
+       
+    }
+
+    private void FixedUpdate()
+    {
+        // EPSON must be larger than one step, speed × fixed timestep, or the platform overshoots
+        // the point and keeps going.
+        if (Vector3.Distance(pointsToGo[currentPointToGo].transform.position, transform.position) < EPSON)
+        {
+            currentPointToGo = (currentPointToGo + 1)%pointsToGo.Length;
+            currentDirectionToMove = pointsToGo[currentPointToGo].transform.position - transform.position;
+        }
+
+        // Translate works in local space, so a rotated platform moves off its world-space path.
+        transform.Translate(currentDirectionToMove.normalized * speed * Time.deltaTime);
+    }
+}

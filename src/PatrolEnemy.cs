@@ -1,0 +1,70 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Fires at the player from a fixed point while the player is within aggroDistance, until its
+/// health runs out.
+/// </summary>
+[RequireComponent(typeof(HealthController), typeof(Animator))]
+public class PatrolEnemy : MonoBehaviour
+{
+    [SerializeField]
+    private float aggroDistance;
+    [SerializeField]
+    private HealthController health;
+    [SerializeField]
+    private Animator animator;
+    [SerializeField]
+    private float delayBetweenDecisions;
+    [SerializeField]
+    private GameObject playerTransform;
+    [SerializeField]
+    private GameObject bullets;
+    [SerializeField]
+    private Transform spawnBulletPos;
+
+    private WaitForSeconds decisionDelay;
+
+    private void Start()
+    {
+        health = GetComponent<HealthController>();
+        animator = GetComponent<Animator>();
+
+        decisionDelay = new WaitForSeconds(delayBetweenDecisions);
+
+        // Needs an object tagged "Player" in the scene, or the distance check will throw.
+        playerTransform = GameObject.FindGameObjectWithTag("Player");
+        StartCoroutine( TakeDecision() );
+    }
+
+    private IEnumerator TakeDecision()
+    {
+        // Checked once per pass, so a shot can still go out right after death, until the current
+        // wait ends.
+        while( health.Alive )
+        {
+            bool aggro = false; 
+
+            // Waiting first means the first shot comes no earlier than delayBetweenDecisions after
+            // spawn.
+            yield return decisionDelay;
+
+            //funcao pra definir a interação entre o inimigo e o player
+            if( Vector3.Distance(transform.position, playerTransform.transform.position) <= aggroDistance)
+            {
+                aggro = true;
+            }
+
+            if( aggro )
+            {
+                Vector3 selfPosition = new Vector3(playerTransform.transform.position.x, transform.position.y, playerTransform.transform.position.z);
+
+                // The bullet takes the spawn point's rotation, so the shot goes wherever that
+                // point faces.
+                Instantiate(bullets, spawnBulletPos.position, spawnBulletPos.rotation);
+            }
+        }
+    }
+
+}
