@@ -18,10 +18,11 @@ public class ClockTrap : MonoBehaviour
         delayTimer = new WaitForSeconds(delay);
         state = 0;
         anim.SetInteger("State", state);
+        StartCoroutine(TickTick());
     }
 
     /// <summary>
-    /// Advances state but never sends it to the animator, and nothing shown starts this coroutine.
+    /// Advances state every delay and sends it to the animator.
     /// </summary>
     private IEnumerator TickTick()
     {
@@ -29,6 +30,7 @@ public class ClockTrap : MonoBehaviour
         {
             yield return delayTimer;
             state = (state + 1) %numberOfStates;
+            anim.SetInteger("State", state);
         }
     }
 }

@@ -17,10 +17,14 @@ public class MainMenuController : MonoBehaviour
 
     private void UpdateMusicButton()
     {
+        // White while music plays, gray while it is paused.
+        musicButtonImage.color = AudioListener.pause ? Color.gray : Color.white;
     }
 
     public void UpdateMusic()
     {
+        AudioListener.pause = !AudioListener.pause;
+        UpdateMusicButton();
     }
 
     public void StartGame()

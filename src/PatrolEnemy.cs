@@ -60,8 +60,8 @@ public class PatrolEnemy : MonoBehaviour
             {
                 Vector3 selfPosition = new Vector3(playerTransform.transform.position.x, transform.position.y, playerTransform.transform.position.z);
 
-                // The bullet takes the spawn point's rotation, so the shot goes wherever that
-                // point faces.
+                // Faces the player, so the bullet takes the spawn point's rotation toward it.
+                transform.LookAt(selfPosition);
                 Instantiate(bullets, spawnBulletPos.position, spawnBulletPos.rotation);
             }
         }

@@ -39,11 +39,10 @@ public class UseOnlyOncePlatform : BasePlatform
         if (fall)
         {
             float osDosKrl = 9.8f;
-            // Speed rises by 9.8 per second squared but is applied per step without deltaTime, so
-            // a distance per step comes out.
+            // Speed rises by 9.8 per second squared and moves the platform by speed times the step.
             downVelocity += osDosKrl * Time.fixedDeltaTime;
             
-            transform.Translate(Vector3.down * downVelocity);
+            transform.Translate(Vector3.down * downVelocity * Time.fixedDeltaTime);
         }
     }
 
