@@ -72,7 +72,7 @@ public static class Scenes
         MovementControl movement = player.AddComponent<MovementControl>();
         Animator animator = player.AddComponent<Animator>();
         Make("SlopeDirection", player.transform.position, player.transform);
-        Transform overhead = Make("Overhead", new Vector3(0, 2.5f, 0), player.transform).transform;
+        Transform overhead = Make("Overhead", player.transform.position + new Vector3(0, 2.5f, 0), player.transform).transform;
         Set(character, "animator", animator, "cameraHelper", helper, "overhead", overhead,
             "jumpForce", 5, "moveSpeed", 4, "runSpeed", 8, "crawlingSpeed", 2, "rotationSpeed", 10,
             "crawlingPosition", 0.5f, "standPosition", 1, "crawlingHeight", 1, "standingHeight", 2,

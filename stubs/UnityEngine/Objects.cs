@@ -61,12 +61,10 @@ namespace UnityEngine
             {
                 if (before[i] == all[i].activeInHierarchy)
                     continue;
+                if (!value)
+                    Engine.routines.RemoveAll(r => r.owner.gameObject == all[i]);
                 foreach (Behaviour b in all[i].components.OfType<Behaviour>().Where(b => b.enabled).ToList())
-                {
-                    if (!value)
-                        Engine.routines.RemoveAll(r => r.owner == b);
                     b.Switched(value);
-                }
             }
         }
 
