@@ -19,13 +19,14 @@ namespace UnityEngine
             half = Vector3.zero;
         }
 
-        internal Vector3 Extents()
+        // The world bounding box of the turned box: its centre and half size.
+        internal (Vector3 center, Vector3 extents) Bounds()
         {
-            Box(out _, out Quaternion q, out Vector3 h);
+            Box(out Vector3 c, out Quaternion q, out Vector3 h);
             Vector3 r = q * Vector3.right, u = q * Vector3.up, f = q * Vector3.forward;
-            return new Vector3(MathF.Abs(r.x) * h.x + MathF.Abs(u.x) * h.y + MathF.Abs(f.x) * h.z,
-                               MathF.Abs(r.y) * h.x + MathF.Abs(u.y) * h.y + MathF.Abs(f.y) * h.z,
-                               MathF.Abs(r.z) * h.x + MathF.Abs(u.z) * h.y + MathF.Abs(f.z) * h.z);
+            return (c, new Vector3(MathF.Abs(r.x) * h.x + MathF.Abs(u.x) * h.y + MathF.Abs(f.x) * h.z,
+                                   MathF.Abs(r.y) * h.x + MathF.Abs(u.y) * h.y + MathF.Abs(f.y) * h.z,
+                                   MathF.Abs(r.z) * h.x + MathF.Abs(u.z) * h.y + MathF.Abs(f.z) * h.z));
         }
     }
 
@@ -119,7 +120,7 @@ namespace UnityEngine
             return (p - nearest).magnitude <= radius;
         }).ToArray();
 
-        internal static IEnumerable<Collider> Colliders() =>
+        internal static List<Collider> Colliders() =>
             Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 
         private static bool InMask(Collider c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
