@@ -119,10 +119,7 @@ public static class Scenes
             "damage", 1, "CheckTags", new[] { "Player" });
         GameObject clock = Make("ClockTrap", new Vector3(40, 0, 0));
         Set(clock.AddComponent<ClockTrap>(), "anim", clock.AddComponent<Animator>(), "delay", 1, "numberOfStates", 3);
-        // The collider starts off, as its initial state.
-        BoxCollider spikesBox = Box("ClockSpikes", new Vector3(45, 0.25f, 0), new Vector3(2, 0.5f, 2), true);
-        spikesBox.enabled = false;
-        GameObject clockSpikes = spikesBox.gameObject;
+        GameObject clockSpikes = Box("ClockSpikes", new Vector3(45, 0.25f, 0), new Vector3(2, 0.5f, 2), true).gameObject;
         clockSpikes.AddComponent<Animator>();
         Set(clockSpikes.AddComponent<ColliderClockTrap>(), "clockDelay", 1);
         Set(clockSpikes.AddComponent<DamageTrigger>(), "damage", 1, "CheckTags", new[] { "Player" });

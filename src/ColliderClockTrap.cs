@@ -22,6 +22,7 @@ public class ColliderClockTrap : MonoBehaviour
     {
         myCollider = GetComponent<Collider>();
         animator = GetComponent<Animator>();
+        myCollider.enabled = initialstate;
         animator.SetBool("State",initialstate);
     }
 

@@ -330,15 +330,15 @@ public class MovementControl : MonoBehaviour
             // under the center so edges don't skew the angle.
             if (Physics.SphereCast(pos, cController.radius, Vector3.down, out RaycastHit hitInfo, cController.center.y + 0.3f, ignorePlayer))
             {
-                Vector3 normal = Vector3.zero;
+                Vector3 normal = hitInfo.normal;
 
                 if(Physics.SphereCast(pos, 0.03f, Vector3.down, out RaycastHit secondHit, cController.center.y + 0.35f, ignorePlayer))
                 {
                     normal = secondHit.normal;
                 }
 
-                // If the thin cast misses, normal stays zero and the wide hit's normal alone sets
-                // the angle.
+                // If the thin cast misses, normal stays the wide hit's, which alone sets the angle
+                // and slopeUp.
                 Vector3 resultingNormal = (hitInfo.normal + normal).normalized;
 
                 float angle = Vector3.Angle( resultingNormal, Vector3.up);
@@ -394,8 +394,9 @@ public class MovementControl : MonoBehaviour
     /// <summary>
     /// Ignores fall and look; it applies the given velocity with sliding and gravity.
     /// </summary>
-    public void KnockBack(Vector3 direction, bool fall, Vector3 look)
+    public void KnockBack(Vector3 knockBackDirection, bool fall, Vector3 look)
     {
+        direction = knockBackDirection;
         Slide();
 
         //gravity

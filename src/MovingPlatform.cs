@@ -32,15 +32,15 @@ public class MovingPlatform : BasePlatform
 
     private void FixedUpdate()
     {
-        // EPSON must be larger than one step, speed × fixed timestep, or the platform overshoots
-        // the point and keeps going.
-        if (Vector3.Distance(pointsToGo[currentPointToGo].transform.position, transform.position) < EPSON)
+        // A point counts as reached within EPSON or within one step, speed × timestep, so a fast
+        // platform cannot pass it.
+        if (Vector3.Distance(pointsToGo[currentPointToGo].transform.position, transform.position) < Mathf.Max(EPSON, speed * Time.deltaTime))
         {
             currentPointToGo = (currentPointToGo + 1)%pointsToGo.Length;
             currentDirectionToMove = pointsToGo[currentPointToGo].transform.position - transform.position;
         }
 
-        // Translate works in local space, so a rotated platform moves off its world-space path.
-        transform.Translate(currentDirectionToMove.normalized * speed * Time.deltaTime);
+        // The direction is in world space, so a rotated platform keeps to its path.
+        transform.Translate(currentDirectionToMove.normalized * speed * Time.deltaTime, Space.World);
     }
 }

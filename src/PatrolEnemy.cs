@@ -40,8 +40,6 @@ public class PatrolEnemy : MonoBehaviour
 
     private IEnumerator TakeDecision()
     {
-        // Checked once per pass, so a shot can still go out right after death, until the current
-        // wait ends.
         while( health.Alive )
         {
             bool aggro = false; 
@@ -56,7 +54,8 @@ public class PatrolEnemy : MonoBehaviour
                 aggro = true;
             }
 
-            if( aggro )
+            // Alive is checked again after the wait, so a dead enemy does not fire.
+            if( aggro && health.Alive )
             {
                 Vector3 selfPosition = new Vector3(playerTransform.transform.position.x, transform.position.y, playerTransform.transform.position.z);
 

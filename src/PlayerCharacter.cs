@@ -85,14 +85,16 @@ public class PlayerCharacter : MonoBehaviour
 	private MovementControl moveControl;
 	private bool tomandoDano = false;
 	private Vector3 lastDamageDir;
+	private Coroutine knockBackTimer;
 	private void KnockBack(Vector3 incPos)
 	{
 		// Points away from the damage source; its length is also passed to KnockBack unnormalized.
 		lastDamageDir = transform.position - incPos;
 		tomandoDano = true;
-		// Each hit starts its own timer, so an earlier hit's timer can clear the flag before a
-		// later hit's full second is up.
-		StartCoroutine(TomeiDano());
+		// Each hit restarts the timer, so every knockback lasts its full second.
+		if (knockBackTimer != null)
+			StopCoroutine(knockBackTimer);
+		knockBackTimer = StartCoroutine(TomeiDano());
 	}
 
 	private IEnumerator TomeiDano()
@@ -274,8 +276,8 @@ public class PlayerCharacter : MonoBehaviour
 
 		Vector3 direction = new Vector3(horizontal, 0f, vertical);
 
-		// Not scaled by deltaTime, so drag distance depends on frame rate.
-		characterController.Move(NormalizeInputs(direction) * speed);
+		// Scaled by deltaTime, so drag speed does not depend on frame rate.
+		characterController.Move(NormalizeInputs(direction) * speed * Time.deltaTime);
 	}
 
 	private void Jump()

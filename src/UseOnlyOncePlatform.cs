@@ -42,7 +42,7 @@ public class UseOnlyOncePlatform : BasePlatform
             // Speed rises by 9.8 per second squared and moves the platform by speed times the step.
             downVelocity += osDosKrl * Time.fixedDeltaTime;
             
-            transform.Translate(Vector3.down * downVelocity * Time.fixedDeltaTime);
+            transform.Translate(Vector3.down * downVelocity * Time.fixedDeltaTime, Space.World);
         }
     }
 

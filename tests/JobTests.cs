@@ -172,6 +172,16 @@ public class JobTests
         Assert.Equal(offset, player.position - platform.position);
         Play.Run("axis Horizontal 1", "wait 40", "axis Horizontal 0");
         Assert.Null(player.parent);
+
+        // Turned and fast, it still reaches each point.
+        Play.Level();
+        platform = Play.Find("MovingPlatform").transform;
+        platform.rotation = Quaternion.Euler(0, 90, 0);
+        Engine.Set(platform.GetComponent<MovingPlatform>(), "speed", 14f);
+        Play.Run("wait 35");
+        Assert.True(Vector3.Distance(platform.position, Play.At("Point2")) < 0.3f);
+        Play.Run("wait 35");
+        Assert.True(Vector3.Distance(platform.position, Play.At("Point1")) < 0.3f);
     }
 
     [Fact]
@@ -192,6 +202,11 @@ public class JobTests
         Assert.False(animator.GetBool("State") || spikes.enabled);
         Play.Run("wait 51");
         Assert.Equal(1, health.currentHealth);
+
+        // Off and on again, the collider still follows the state.
+        spikes.gameObject.SetActive(false);
+        spikes.gameObject.SetActive(true);
+        Assert.True(animator.GetBool("State") && spikes.enabled);
     }
 
     [Fact]

@@ -35,11 +35,10 @@ public class MendTests
         toPlayer.y = 0;
         Assert.True(Vector3.Angle(bullet.transform.forward, toPlayer) < 1f);
 
-        // The shot already waiting may still go out; after it, none.
-        Play.Get<HealthController>("Enemy").TakeDmg(Vector3.zero, 1);
-        Play.Run("wait 50");
+        // Dead, it shoots no more.
         int shots = Bullets();
-        Play.Run("wait 150");
+        Play.Get<HealthController>("Enemy").TakeDmg(Vector3.zero, 1);
+        Play.Run("wait 200");
         Assert.Equal(shots, Bullets());
     }
 
@@ -47,8 +46,10 @@ public class MendTests
     public void FallingPlatformWaitsThenFallsUnderGravityAndGoes()
     {
         Play.Level();
-        Play.Place("Player", Play.At("FallingPlatform") + new Vector3(0, 0.2f, 0));
         Transform platform = Play.Find("FallingPlatform").transform;
+        // Tilted, it still falls straight down.
+        platform.rotation = Quaternion.Euler(0, 0, 20);
+        Play.Place("Player", platform.position + new Vector3(0, 0.2f, 0));
         Play.Run("wait 45");
         Assert.Equal(1f, platform.position.y, 3);
         Assert.Equal(platform, Play.Find("Player").transform.parent);
@@ -57,6 +58,7 @@ public class MendTests
         Assert.Null(Play.Find("Player").transform.parent);
         Play.Run("wait 50");
         Assert.InRange(1f - platform.position.y, 4f, 6f);
+        Assert.Equal(-30f, platform.position.x, 3);
         Play.Run("wait 199");
         Assert.NotNull(Play.Find("FallingPlatform"));
         Play.Run("wait 2");

@@ -137,7 +137,11 @@ namespace UnityEngine
             Engine.Resume(c);
             return c;
         }
+
+        public void StopCoroutine(Coroutine routine) => Engine.routines.Remove(routine);
     }
+
+    public enum Space { World, Self }
 
     public class Coroutine
     {
@@ -191,7 +195,8 @@ namespace UnityEngine
         }
 
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-        public void Translate(Vector3 translation) => position += rotation * translation;
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
+            position += relativeTo == Space.World ? translation : rotation * translation;
         public Vector3 TransformPoint(Vector3 p) => rotation * p + position;
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
 
