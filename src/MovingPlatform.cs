@@ -13,7 +13,7 @@ public class MovingPlatform : BasePlatform
     [SerializeField]
     private List<GameObject> carrying;
 
-    private const float EPSON = 0.1f;// constante pequena
+    private const float EPSILON = 0.1f;// constante pequena
     private int currentPointToGo = 0;
     private Vector3 currentDirectionToMove;
 
@@ -32,9 +32,9 @@ public class MovingPlatform : BasePlatform
 
     private void FixedUpdate()
     {
-        // A point counts as reached within EPSON or within one step, speed × timestep, so a fast
+        // A point counts as reached within EPSILON or within one step, speed × timestep, so a fast
         // platform cannot pass it.
-        if (Vector3.Distance(pointsToGo[currentPointToGo].transform.position, transform.position) < Mathf.Max(EPSON, speed * Time.deltaTime))
+        if (Vector3.Distance(pointsToGo[currentPointToGo].transform.position, transform.position) < Mathf.Max(EPSILON, speed * Time.deltaTime))
         {
             currentPointToGo = (currentPointToGo + 1)%pointsToGo.Length;
             currentDirectionToMove = pointsToGo[currentPointToGo].transform.position - transform.position;

@@ -57,10 +57,10 @@ public class PatrolEnemy : MonoBehaviour
             // Alive is checked again after the wait, so a dead enemy does not fire.
             if( aggro && health.Alive )
             {
-                Vector3 selfPosition = new Vector3(playerTransform.transform.position.x, transform.position.y, playerTransform.transform.position.z);
+                Vector3 targetPosition = new Vector3(playerTransform.transform.position.x, transform.position.y, playerTransform.transform.position.z);
 
                 // Faces the player, so the bullet takes the spawn point's rotation toward it.
-                transform.LookAt(selfPosition);
+                transform.LookAt(targetPosition);
                 Instantiate(bullets, spawnBulletPos.position, spawnBulletPos.rotation);
             }
         }

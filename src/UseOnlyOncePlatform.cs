@@ -9,7 +9,7 @@ public class UseOnlyOncePlatform : BasePlatform
     private Rigidbody body;
     [SerializeField]
     private float delayToFall;
-    private bool tramble;
+    private bool trampled;
     private bool fall;
     private float downVelocity = 0;
 
@@ -26,10 +26,10 @@ public class UseOnlyOncePlatform : BasePlatform
 
     protected override void Steped()
     {
-        // tramble makes only the first step start the fall.
-        if(tramble == false)
+        // trampled makes only the first step start the fall.
+        if(trampled == false)
         {
-            tramble = true;
+            trampled = true;
             StartCoroutine(Fall());
         }
     }
@@ -38,9 +38,9 @@ public class UseOnlyOncePlatform : BasePlatform
     {
         if (fall)
         {
-            float osDosKrl = 9.8f;
+            float gravity = 9.8f;
             // Speed rises by 9.8 per second squared and moves the platform by speed times the step.
-            downVelocity += osDosKrl * Time.fixedDeltaTime;
+            downVelocity += gravity * Time.fixedDeltaTime;
             
             transform.Translate(Vector3.down * downVelocity * Time.fixedDeltaTime, Space.World);
         }
