@@ -59,9 +59,7 @@ public class CameraController : MonoBehaviour
         yAngle = Angles(yAngle, -360, 360);
         xAngle = Angles(xAngle, cameraLimit.x, cameraLimit.y);
 
-        Vector3 offset;
-
-        offset = target.position + cameraOffSet;
+        Vector3 offset = target.position + cameraOffSet;
 
         var difPos = offset;
         // Keeps the camera's own height so directionalHelper turns only around the vertical axis

@@ -306,17 +306,15 @@ public class MovementControl : MonoBehaviour
 
     private float Gravity()
     {
-        float vertical = gravity;
-
         // On an upward slope without a slide, gravity is multiplied by slopeForce to keep the
         // controller stuck to the ground going downhill.
         if(cController.isGrounded && !slide && slopeUp > 0.001f && !isJumping)
         {
-            return (vertical * slopeForce * Time.deltaTime);
+            return (gravity * slopeForce * Time.deltaTime);
         }
         else
         {
-            return vertical * Time.deltaTime;
+            return gravity * Time.deltaTime;
         }
     }
 
@@ -410,18 +408,15 @@ public class MovementControl : MonoBehaviour
         if (slide)
         {
             //desligando caso o player não se mova mais
-            Vector3 charStillness = cController.velocity;
-
             // A full-power slide with the body stuck still resets, so the player is not pinned to
             // a wall.
-            if (slidePower >= 1f && charStillness.sqrMagnitude <= 0.01f)
+            if (slidePower >= 1f && cController.velocity.sqrMagnitude <= 0.01f)
             {
                 slidePower = 0f;
             }
 
-            Vector3 newDirection = slideVector;
             // slidePower blends from player control (0) to pure slide (1).
-            direction = Vector3.Lerp(direction, newDirection, slidePower);
+            direction = Vector3.Lerp(direction, slideVector, slidePower);
         }
         else
         {

@@ -272,12 +272,10 @@ public class PlayerCharacter : MonoBehaviour
 	
 	private void Drag(float horizontal, float vertical)
 	{
-		float speed = crawlingSpeed;
-
 		Vector3 direction = new Vector3(horizontal, 0f, vertical);
 
 		// Scaled by deltaTime, so drag speed does not depend on frame rate.
-		characterController.Move(NormalizeInputs(direction) * speed * Time.deltaTime);
+		characterController.Move(NormalizeInputs(direction) * crawlingSpeed * Time.deltaTime);
 	}
 
 	private void Jump()
