@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class StartTests
@@ -53,5 +54,18 @@ public class StartTests
         Play.Run("click Restart", "wait 1");
         Assert.Equal(1, Play.Scene);
         Assert.Equal(Play.At("StartPoint"), Play.At("Player"));
+    }
+
+    [Fact]
+    public void MusicButtonPausesAndResumes()
+    {
+        Play.Start();
+        Image image = Play.Get<Image>("MusicButton");
+        Play.Run("click UpdateMusic");
+        Assert.True(AudioListener.pause);
+        Assert.Equal(Color.gray, image.color);
+        Play.Run("click UpdateMusic");
+        Assert.False(AudioListener.pause);
+        Assert.Equal(Color.white, image.color);
     }
 }

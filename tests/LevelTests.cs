@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Each job of the level, driven through the program's commands.
-public class JobTests
+public class LevelTests
 {
     private static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 

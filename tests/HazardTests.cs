@@ -1,9 +1,8 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class MendTests
+public class HazardTests
 {
     [Fact]
     public void ClockTrapCyclesItsStatesOneDelayApart()
@@ -63,18 +62,5 @@ public class MendTests
         Assert.NotNull(Play.Find("FallingPlatform"));
         Play.Run("wait 2");
         Assert.Null(Play.Find("FallingPlatform"));
-    }
-
-    [Fact]
-    public void MusicButtonPausesAndResumes()
-    {
-        Play.Start();
-        Image image = Play.Get<Image>("MusicButton");
-        Play.Run("click UpdateMusic");
-        Assert.True(AudioListener.pause);
-        Assert.Equal(Color.gray, image.color);
-        Play.Run("click UpdateMusic");
-        Assert.False(AudioListener.pause);
-        Assert.Equal(Color.white, image.color);
     }
 }
